@@ -139,6 +139,10 @@ public class AudioControl : MonoBehaviour
     //按需播放音频的函数
     public void PlayAudio(string name)
     {
-
+        //敌人死亡音效
+        if (name == "死亡" && GameManage.Instance.uI_Control.音效.isOn)
+        {
+            敌人.Play();
+        }
     }
 }

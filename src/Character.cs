@@ -1,24 +1,5 @@
 using UnityEngine;
 
-public enum CharacterType
-{
-    Player,
-    Enemy
-}
-
-/// <summary>
-/// 角色状态
-/// </summary>
-public enum State
-{
-    Idle,
-    Run,
-    Ready,
-    Attack,
-    End,
-    Die
-}
-
 /// <summary>
 /// A shared state machine for players and enemies, where subclasses call PlayAnimation and
 /// ExecuteState each frame.

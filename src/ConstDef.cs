@@ -28,17 +28,6 @@ public enum GameState
 }
 
 /// <summary>
-/// 子弹状态枚举
-/// </summary>
-public enum BulletState
-{
-    飞行 = 0,
-    停止,
-    撤回,
-    销毁
-}
-
-/// <summary>
 /// 玩家的状态
 /// </summary>
 public enum State
