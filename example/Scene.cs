@@ -60,6 +60,7 @@ public static class Scene
         Enemy e = Add<Enemy>(name);
         e.tag = "Enemy";
         Body(e, type, runSpeed, 2400, hp, 5);
+        e.readyInterval = 0.5f;
         e.攻击距离 = 10 + zzz;
         e.zzz = zzz;
         e.攻击移动 = shot == null;
