@@ -125,6 +125,27 @@ public class CombatTests : Play
     }
 
     [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void KilledEnemiesDropAnItemNowAndThen_OnlyWithTheParticleOptionOn(bool particles)
+    {
+        StartAlone();
+        ui.粒子.isOn = particles;
+        int drops = 0;
+        for (int i = 0; i < 200; i++)
+        {
+            Enemy enemy = Enemy(0, 20, 20);
+            game.Run(1);
+            gm.UsingEvent(new DamageAttribute(enemy.transform, 1));
+            game.Run(1);
+            drops += gm.item.是否启用 ? 1 : 0;
+            gm.item.是否启用 = false;
+        }
+        Assert.Equal(200, gm.总杀敌数量);
+        Assert.InRange(drops, particles ? 1 : 0, particles ? 15 : 0);
+    }
+
+    [Theory]
     [InlineData(1, 0f)]
     [InlineData(2, 2f)]
     [InlineData(3, 4f)]
