@@ -34,7 +34,7 @@ public class Game
         }
     }
 
-    static T Find<T>(string name) where T : Component
+    public static T Find<T>(string name) where T : Component
     {
         return Engine.Objects.Where(g => g.name == name).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
@@ -125,7 +125,8 @@ public class Game
         return "(" + Math.Round(p.x) + ", " + Math.Round(p.y) + ")";
     }
 
-    static IEnumerable<T> Under<T>(Transform root) where T : Component
+    /// <summary>The components of a kind on an object and all below it.</summary>
+    public static IEnumerable<T> Under<T>(Transform root) where T : Component
     {
         T own = root.gameObject.GetComponent<T>();
         if (own != null)

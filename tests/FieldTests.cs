@@ -63,7 +63,7 @@ public class FieldTests : Play
     {
         StartAlone();
         player.transform.position = new Vector3(5, 0, 5);
-        Skill skill = Engine.Objects.Select(g => g.GetComponent<Skill>()).First(s => s != null);
+        Skill skill = Game.Find<Skill>("技能按钮");
         game.Do("click 技能按钮");
         Assert.False(skill._button.interactable);
         Assert.True(skill.mask.enabled);
@@ -143,9 +143,9 @@ public class FieldTests : Play
     public void HeartsHealOrRaiseMaxHp_AndTheFrameStopsAtTwenty()
     {
         StartAlone();
-        GameObject heart = Engine.Objects.First(g => g.name == "红心");
+        GameObject heart = Game.Find<Transform>("红心").gameObject;
         GameObject spare = Object.Instantiate(heart, new Vector3(0, 0, -15), Quaternion.identity);
-        GameObject frame = Engine.Objects.First(g => g.name == "红心框");
+        GameObject frame = Game.Find<Transform>("红心框").gameObject;
         GameObject spareFrame = Object.Instantiate(frame, new Vector3(0, 0, 15), Quaternion.identity);
         player.transform.position = heart.transform.position;
         game.Run(2);
@@ -183,7 +183,7 @@ public class FieldTests : Play
     [InlineData("Right", -27, 2)]
     public void TheCameraSlidesBackToItsRestPosition(string direction, float x, float z)
     {
-        MyCamera slide = Engine.Objects.Select(g => g.GetComponent<MyCamera>()).First(c => c != null);
+        MyCamera slide = Game.Find<MyCamera>("MyCamera");
         slide.Move(direction);
         Assert.Equal(new Vector3(x, 36, z).ToString(), slide.transform.position.ToString());
         game.Run(10);

@@ -37,7 +37,7 @@ public abstract class Play
 
     protected static List<T> Under<T>(Transform parent) where T : Component
     {
-        return Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).gameObject.GetComponent<T>()).Where(c => c != null).ToList();
+        return Game.Under<T>(parent).ToList();
     }
 
     /// <summary>An enemy placed as GenerateEnemyControl places one, at the given point.</summary>
