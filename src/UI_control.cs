@@ -102,11 +102,11 @@ public class UI_control : MonoBehaviour
             // Frames are counted over half-second windows, so doubling the count gives frames per
             // second, e.g. 28 frames gives "FPS: 56".
             fps++;
-            if (Time.time > fpst)
+            if (Time.unscaledTime > fpst)
             {
                 FPStext.text = "FPS: " + (fps * 2).ToString();
                 fps = 0;
-                fpst = Time.time + 0.5f;
+                fpst = Time.unscaledTime + 0.5f;
             }
         }
         else
@@ -132,7 +132,7 @@ public class UI_control : MonoBehaviour
             #endregion
 
             #region 阴影提示
-            if (shadown.value > 0 && shadown.value < 0.25f)
+            if (shadown.value >= 0 && shadown.value < 0.25f)
             {
                 阴影提示.text = "关";
             }
@@ -151,7 +151,7 @@ public class UI_control : MonoBehaviour
             #endregion
 
             #region 抗锯齿提示
-            if (anti.value > 0f && anti.value < 0.25f)
+            if (anti.value >= 0f && anti.value < 0.25f)
             {
                 抗锯齿提示.text = "关";
             }
