@@ -42,7 +42,7 @@ public static class Scene
         c.attackCollider = Box(g, reach, reach, true, false);
         c.rigidbodyCollider = Box(g, 2, 2, false);
         c.主碰撞器 = c.rigidbodyCollider;
-        c.shadown = Make("阴影", g.transform).transform;
+        c.shadow = Make("阴影", g.transform).transform;
         c.runSpeed = runSpeed;
         c.attackMoveSpeed = attackMoveSpeed;
         c.maxHP = hp;
@@ -89,9 +89,9 @@ public static class Scene
         return b;
     }
 
-    static EjectorContro Emitter(string name, Bullet blade, bool random, bool fromPlayer, int shots, int min, int max)
+    static EjectorControl Emitter(string name, Bullet blade, bool random, bool fromPlayer, int shots, int min, int max)
     {
-        EjectorContro e = Add<EjectorContro>(name);
+        EjectorControl e = Add<EjectorControl>(name);
         e.发射物体 = blade;
         e.是否随机位置 = random;
         e.是否从玩家身上发出 = fromPlayer;
@@ -113,7 +113,7 @@ public static class Scene
         camera.transform.eulerAngles = new Vector3(90, 0, 0);
         Add<EventSystem>("EventSystem");
         MyCamera slide = Add<MyCamera>("MyCamera");
-        slide.MoveSpped = 40;
+        slide.MoveSpeed = 40;
         slide.transform.position = new Vector3(27, 36, 2);
 
         // 预制体
@@ -178,9 +178,9 @@ public static class Scene
         item.t = Make("道具模型", item.transform, false).transform;
         item.particle = Add<ParticleSystem>("道具粒子", item.transform);
 
-        TetxControl kills = Add<TetxControl>("连杀图片", null, false);
+        TextControl kills = Add<TextControl>("连杀图片", null, false);
         kills.spriteRenderer = kills.gameObject.AddComponent<SpriteRenderer>();
-        kills.imag = new[] { "双杀", "三杀", "四杀", "五杀", "超神" }.Select(n => new Sprite { name = n }).ToArray();
+        kills.images = new[] { "双杀", "三杀", "四杀", "五杀", "超神" }.Select(n => new Sprite { name = n }).ToArray();
         kills.transform.localScale = Vector3.zero;
 
         AudioControl audio = Add<AudioControl>("AudioControl");
@@ -193,7 +193,7 @@ public static class Scene
         audio.玩家 = Add<AudioSource>("玩家", audio.transform);
         audio.主页背景粒子 = Add<ParticleSystem>("主页背景粒子", audio.transform);
 
-        UI_control ui = BuildUI(prefabs.skills[0].gameObject.GetComponent<EjectorContro>());
+        UI_control ui = BuildUI(prefabs.skills[0].gameObject.GetComponent<EjectorControl>());
 
         GameManage game = Add<GameManage>("GameManage");
         game.prefabControl = prefabs;
@@ -201,7 +201,7 @@ public static class Scene
         game.uI_Control = ui;
         game.configDataControl = Add<ConfigDataControl>("ConfigDataControl");
         game.player = player;
-        game.tetxControl = kills;
+        game.textControl = kills;
         game.audioControl = audio;
         game.item = item;
         game.wall = wall.transform;
@@ -209,7 +209,7 @@ public static class Scene
         game.连击面板 = Add<TextMesh>("连击面板", null, false);
     }
 
-    static UI_control BuildUI(EjectorContro skillEmitter)
+    static UI_control BuildUI(EjectorControl skillEmitter)
     {
         UI_control ui = Add<UI_control>("Canvas");
         Transform canvas = ui.transform;
@@ -221,7 +221,7 @@ public static class Scene
         skill._button = skill.gameObject.AddComponent<Button>();
         skill.mask = Add<Image>("冷却遮罩", skill.transform);
         skill.mask.enabled = false;
-        skill.ejectorContro = skillEmitter;
+        skill.ejectorControl = skillEmitter;
         skill.skillName = SkillName.刀山;
         skill.技能冷却时间 = 4;
 
@@ -240,8 +240,8 @@ public static class Scene
         ui.设置完成按钮 = Add<Button>("设置完成按钮", ui.设置面板);
         ui.resolution = Add<Slider>("resolution", ui.设置面板);
         ui.resolution.value = 0.4f;
-        ui.shadown = Add<Slider>("shadown", ui.设置面板);
-        ui.shadown.value = 0.6f;
+        ui.shadow = Add<Slider>("shadow", ui.设置面板);
+        ui.shadow.value = 0.6f;
         ui.anti = Add<Slider>("anti", ui.设置面板);
         ui.anti.value = 0.3f;
         ui.fpsLock = Add<Slider>("fpsLock", ui.设置面板);

@@ -78,7 +78,7 @@ public class Character : MonoBehaviour
 
 
     //阴影
-    public Transform shadown;
+    public Transform shadow;
 
     //子弹
     public Bullet_1 zd;
@@ -252,7 +252,7 @@ public class Character : MonoBehaviour
 
                 trailRenderer.enabled = false;
 
-                Destroy(shadown.gameObject);
+                Destroy(shadow.gameObject);
                 //连击判没判定
                 float time = Time.time - GameManage.Instance.敌人最后死亡时间;
                 GameManage.Instance.敌人最后死亡时间 = Time.time;
@@ -275,16 +275,16 @@ public class Character : MonoBehaviour
 
                 if (单次杀敌数 >= 2)
                 {
-                    if (GameManage.Instance.tetxControl.gameObject.activeSelf)
+                    if (GameManage.Instance.textControl.gameObject.activeSelf)
                     {
-                        GameManage.Instance.tetxControl.setImage(单次杀敌数);
-                        GameManage.Instance.tetxControl.transform.position = new Vector3(transform.position.x, 2, transform.position.z);
+                        GameManage.Instance.textControl.setImage(单次杀敌数);
+                        GameManage.Instance.textControl.transform.position = new Vector3(transform.position.x, 2, transform.position.z);
                     }
                     else
                     {
-                        GameManage.Instance.tetxControl.gameObject.SetActive(true);
-                        GameManage.Instance.tetxControl.setImage(单次杀敌数);
-                        GameManage.Instance.tetxControl.transform.position = new Vector3(transform.position.x, 2, transform.position.z);
+                        GameManage.Instance.textControl.gameObject.SetActive(true);
+                        GameManage.Instance.textControl.setImage(单次杀敌数);
+                        GameManage.Instance.textControl.transform.position = new Vector3(transform.position.x, 2, transform.position.z);
                     }
                 }
                 GameManage.Instance.总杀敌数量++;

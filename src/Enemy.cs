@@ -4,7 +4,7 @@ public class Enemy : Character
 {
     private Player player;
     //巡逻目标位置
-    private Vector3 curretnTargetPoint;
+    private Vector3 currentTargetPoint;
     //自身与目标的距离
     private float toPlayerDistance;
     private float toTargetDistance;
@@ -21,7 +21,7 @@ public class Enemy : Character
         GameManage.Instance.Injured_DEG += Injured;
         player = GameManage.Instance.player;
         // The first patrol target is the player's spawn-time position.
-        curretnTargetPoint = player.transform.position;
+        currentTargetPoint = player.transform.position;
     }
 
     // Update is called once per frame
@@ -46,11 +46,11 @@ public class Enemy : Character
         //获得目标距离
         toPlayerDistance = Vector3.Distance(transform.position, player.transform.position);
         //获得距离
-        toTargetDistance = Vector3.Distance(transform.position, curretnTargetPoint);
-        playerToTargetDistance = Vector3.Distance(player.transform.position, curretnTargetPoint);
+        toTargetDistance = Vector3.Distance(transform.position, currentTargetPoint);
+        playerToTargetDistance = Vector3.Distance(player.transform.position, currentTargetPoint);
         if (currentState == State.Idle || currentState == State.Run)
         {
-            transform.LookAt(new Vector3(curretnTargetPoint.x, transform.position.y, curretnTargetPoint.z));
+            transform.LookAt(new Vector3(currentTargetPoint.x, transform.position.y, currentTargetPoint.z));
         }
 
         if (currentState == State.Ready)
@@ -80,7 +80,7 @@ public class Enemy : Character
                     // player position.
                     float x = Random.Range(0, 0);
                     float z = Random.Range(0, 0);
-                    curretnTargetPoint = new Vector3(player.transform.position.x + x, player.transform.position.y, player.transform.position.z + z);
+                    currentTargetPoint = new Vector3(player.transform.position.x + x, player.transform.position.y, player.transform.position.z + z);
                 }
 
                 currentState = State.Run;

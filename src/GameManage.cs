@@ -22,14 +22,14 @@ public class GameManage : MonoBehaviour
     public ConfigDataControl configDataControl;
     public Player player;
 
-    public TetxControl tetxControl;
+    public TextControl textControl;
 
     public int gameLevel = 1; //游戏等级
     public int 单次杀敌数;
 
     public int 总杀敌数量;
 
-    public int 难道升级条件;
+    public int 难度升级条件;
     public TextMesh 连击面板;
     private float speed = 20;
     private Camera myCamera;
@@ -83,7 +83,7 @@ public class GameManage : MonoBehaviour
 
                 ConfigData config = new ConfigData();
                 config.resolution = uI_Control.resolution.value;
-                config.shadown = uI_Control.shadown.value;
+                config.shadown = uI_Control.shadow.value;
                 config.anti = uI_Control.anti.value;
                 config.fpsLock = uI_Control.fpsLock.value;
                 config.isShowFPS = uI_Control.isShowFPS.isOn;
@@ -95,7 +95,7 @@ public class GameManage : MonoBehaviour
             else
             {
                 uI_Control.resolution.value = configData.resolution;
-                uI_Control.shadown.value = configData.shadown;
+                uI_Control.shadow.value = configData.shadown;
                 uI_Control.anti.value = configData.anti;
                 uI_Control.fpsLock.value = configData.fpsLock;
                 uI_Control.isShowFPS.isOn = configData.isShowFPS;
@@ -127,14 +127,14 @@ public class GameManage : MonoBehaviour
         }
         // Each level-up needs gameLevel times 10 more kills, counted from the kill total at that
         // moment; the level stops at 30. From 10 kills at level 2 the next goal is 30.
-        if (总杀敌数量 >= 难道升级条件)
+        if (总杀敌数量 >= 难度升级条件)
         {
             gameLevel++;
             if (gameLevel >= 30)
             {
                 gameLevel = 30;
             }
-            难道升级条件 = gameLevel * 10 + 总杀敌数量;
+            难度升级条件 = gameLevel * 10 + 总杀敌数量;
         }
         // Shake lasts 0.4 seconds, then the camera goes back to the fixed top-down pose at height
         // 42.
@@ -184,7 +184,7 @@ public class GameManage : MonoBehaviour
     public void 初始化()
     {
         gameLevel = 1;
-        难道升级条件 = gameLevel * 10;
+        难度升级条件 = gameLevel * 10;
         总杀敌数量 = 0;
         分数 = 0;
         连击次数 = 0;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MyCamera : MonoBehaviour
 {
-    public float MoveSpped;
+    public float MoveSpeed;
 
     public bool up;
     public bool down;
@@ -21,7 +21,7 @@ public class MyCamera : MonoBehaviour
         if (up)
         {
 
-            transform.position += Vector3.forward * MoveSpped * Time.deltaTime;
+            transform.position += Vector3.forward * MoveSpeed * Time.deltaTime;
             // Each slide ends by snapping to the rest position (27, 36, 2), so any overshoot from
             // a large frame step is removed.
             if (transform.position.z >= 2)
@@ -33,7 +33,7 @@ public class MyCamera : MonoBehaviour
         }
         else if (down)
         {
-            transform.position -= Vector3.forward * MoveSpped * Time.deltaTime;
+            transform.position -= Vector3.forward * MoveSpeed * Time.deltaTime;
             if (transform.position.z <= 2)
             {
                 down = false;
@@ -42,7 +42,7 @@ public class MyCamera : MonoBehaviour
         }
         else if (left)
         {
-            transform.position += Vector3.left * MoveSpped * Time.deltaTime;
+            transform.position += Vector3.left * MoveSpeed * Time.deltaTime;
 
             if (transform.position.x <= 27)
             {
@@ -52,7 +52,7 @@ public class MyCamera : MonoBehaviour
         }
         else if (right)
         {
-            transform.position += Vector3.right * MoveSpped * Time.deltaTime;
+            transform.position += Vector3.right * MoveSpeed * Time.deltaTime;
             if (transform.position.x >= 27)
             {
                 right = false;

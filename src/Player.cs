@@ -7,7 +7,7 @@ public class Player : Character
     //是否触摸到了UI
     private bool 是否触摸到UI;
     //鼠标响应时间判定攻
-    private float mouseRespinseTime;
+    private float mouseResponseTime;
     // Start is called before the first frame update
     void Start()
     {
@@ -65,7 +65,7 @@ public class Player : Character
                 // A touch that starts on UI is latched until all fingers lift, so dragging off a
                 // button never steers the player.
                 是否触摸到UI = true;
-                mouseRespinseTime = 0f;
+                mouseResponseTime = 0f;
                 return;
             }
 
@@ -74,7 +74,7 @@ public class Player : Character
             {
                 if (currentState == State.Idle || currentState == State.Run)
                 {
-                    mouseRespinseTime += Time.deltaTime;
+                    mouseResponseTime += Time.deltaTime;
 
 
                     //获得点击点
@@ -93,7 +93,7 @@ public class Player : Character
 
                     // Holding longer than 0.2s turns the press into running; a release within 0.2s
                     // becomes an attack.
-                    if (mouseRespinseTime > 0.2f && currentState == State.Idle)
+                    if (mouseResponseTime > 0.2f && currentState == State.Idle)
                     {
                         currentState = State.Run;
                     }
@@ -110,12 +110,12 @@ public class Player : Character
                     return;
                 }
                 //如果没有按压，则忽略
-                if (mouseRespinseTime == 0)
+                if (mouseResponseTime == 0)
                 {
                     return;
                 }
                 //如果松开鼠标时，响应时间在0.2秒内
-                if (mouseRespinseTime <= 0.2 && currentState == State.Idle)
+                if (mouseResponseTime <= 0.2 && currentState == State.Idle)
                 {
                     currentState = State.Ready;
                     readyTime = Time.time + readyInterval;
@@ -124,7 +124,7 @@ public class Player : Character
                 {
                     currentState = State.Idle;
                 }
-                mouseRespinseTime = 0;
+                mouseResponseTime = 0;
             }
 
 
@@ -150,7 +150,7 @@ public class Player : Character
         {
             if (currentState == State.Idle || currentState == State.Run)
             {
-                mouseRespinseTime += Time.deltaTime;
+                mouseResponseTime += Time.deltaTime;
 
 
                 //获得点击点
@@ -167,7 +167,7 @@ public class Player : Character
                     transform.LookAt(new Vector3(position.x, transform.position.y, position.z));
                 }
 
-                if (mouseRespinseTime > 0.2f && currentState == State.Idle)
+                if (mouseResponseTime > 0.2f && currentState == State.Idle)
                 {
                     currentState = State.Run;
                 }
@@ -177,12 +177,12 @@ public class Player : Character
         else if (Input.GetMouseButtonUp(0))
         {
             //如果没有按压，则忽略
-            if (mouseRespinseTime == 0)
+            if (mouseResponseTime == 0)
             {
                 return;
             }
             //如果松开鼠标时，响应时间在0.2秒内
-            if (mouseRespinseTime <= 0.2 && currentState == State.Idle)
+            if (mouseResponseTime <= 0.2 && currentState == State.Idle)
             {
                 currentState = State.Ready;
                 readyTime = Time.time + readyInterval;
@@ -191,7 +191,7 @@ public class Player : Character
             {
                 currentState = State.Idle;
             }
-            mouseRespinseTime = 0;
+            mouseResponseTime = 0;
 
         }
     }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class Skill : MonoBehaviour
 {
     public Button _button;
-    public EjectorContro ejectorContro;
+    public EjectorControl ejectorControl;
     public Image mask;
     public SkillName skillName;
     public float 技能冷却时间;
@@ -45,7 +45,7 @@ public class Skill : MonoBehaviour
     /// </summary>
     void 使用技能()
     {
-       EjectorContro a = Instantiate(ejectorContro);
+       EjectorControl a = Instantiate(ejectorControl);
         a.发射位置 = GameManage.Instance.player.transform.position;
         是否冷却 = false;
         mask.fillAmount = 1;

@@ -28,7 +28,7 @@ public class UI_control : MonoBehaviour
     public GameState gameState_ui;
 
     public Slider resolution;
-    public Slider shadown;
+    public Slider shadow;
     public Slider anti;
     public Slider fpsLock;
     public Toggle isShowFPS;
@@ -132,19 +132,19 @@ public class UI_control : MonoBehaviour
             #endregion
 
             #region 阴影提示
-            if (shadown.value >= 0 && shadown.value < 0.25f)
+            if (shadow.value >= 0 && shadow.value < 0.25f)
             {
                 阴影提示.text = "关";
             }
-            else if (shadown.value > 0.25f && shadown.value < 0.5f)
+            else if (shadow.value > 0.25f && shadow.value < 0.5f)
             {
                 阴影提示.text = "低";
             }
-            else if (shadown.value > 0.5f && shadown.value < 0.75f)
+            else if (shadow.value > 0.5f && shadow.value < 0.75f)
             {
                 阴影提示.text = "中";
             }
-            else if(shadown.value > 0.75f)
+            else if(shadow.value > 0.75f)
             {
                 阴影提示.text = "高";
             }
@@ -335,21 +335,21 @@ public class UI_control : MonoBehaviour
         #region 阴影设置
         // A shadow value of exactly 0.25, 0.5 or 0.75 matches no branch and leaves the current
         // shadow settings.
-        if (shadown.value >= 0f && shadown.value < 0.25f)
+        if (shadow.value >= 0f && shadow.value < 0.25f)
         {
             QualitySettings.shadows = ShadowQuality.Disable;
         }
-        else if (shadown.value > 0.25f && shadown.value < 0.5f)
+        else if (shadow.value > 0.25f && shadow.value < 0.5f)
         {
             QualitySettings.shadows = ShadowQuality.HardOnly;
             QualitySettings.shadowResolution = ShadowResolution.Low;
         }
-        else if (shadown.value > 0.5f && shadown.value < 0.75f)
+        else if (shadow.value > 0.5f && shadow.value < 0.75f)
         {
             QualitySettings.shadows = ShadowQuality.HardOnly;
             QualitySettings.shadowResolution = ShadowResolution.Medium;
         }
-        else if (shadown.value > 0.75f)
+        else if (shadow.value > 0.75f)
         {
             QualitySettings.shadows = ShadowQuality.HardOnly;
             QualitySettings.shadowResolution = ShadowResolution.High;
@@ -433,7 +433,7 @@ public class UI_control : MonoBehaviour
         {
             ConfigData config = new ConfigData();
             config.resolution = resolution.value;
-            config.shadown = shadown.value;
+            config.shadown = shadow.value;
             config.anti = anti.value;
             config.fpsLock = fpsLock.value;
             config.isShowFPS = isShowFPS.isOn;

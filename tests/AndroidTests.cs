@@ -42,7 +42,7 @@ public class AndroidTests : Play
     {
         Assert.True(File.Exists(folder + "/Data/config.zz"));
         game.Do("click 主页设置按钮");
-        game.Do("slider shadown 0.9");
+        game.Do("slider shadow 0.9");
         game.Do("toggle 粒子 off");
         game.Do("click 设置完成按钮");
         StartAlone();
@@ -52,7 +52,7 @@ public class AndroidTests : Play
         game.Run(2);
 
         new Game(true, folder);
-        Assert.Equal(0.9f, ui.shadown.value);
+        Assert.Equal(0.9f, ui.shadow.value);
         Assert.False(ui.粒子.isOn);
         Assert.Equal((7, "7"), (ui.topscore, ui.历史最高分数.text));
         Assert.Equal(ShadowResolution.High, QualitySettings.shadowResolution);

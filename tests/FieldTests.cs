@@ -53,7 +53,7 @@ public class FieldTests : Play
         Assert.NotEqual(0, gm.item.transform.rotation.z);
         player.transform.position = new Vector3(at.x, 0, at.z);
         game.Run(2);
-        Assert.Single(Under<EjectorContro>(gm.wall));
+        Assert.Single(Under<EjectorControl>(gm.wall));
         Assert.True(audio.audioSource_道具.isPlaying);
         Assert.False(gm.item.是否启用 || gm.item.t.gameObject.activeSelf || gm.item._collider.enabled);
     }
@@ -79,9 +79,9 @@ public class FieldTests : Play
     }
 
     /// <summary>The new blades' first points while an emitter made from one of the skills prefabs runs.</summary>
-    List<Vector3> Shots(int skill, out EjectorContro emitter)
+    List<Vector3> Shots(int skill, out EjectorControl emitter)
     {
-        emitter = Object.Instantiate(gm.prefabControl.skills[skill]).gameObject.GetComponent<EjectorContro>();
+        emitter = Object.Instantiate(gm.prefabControl.skills[skill]).gameObject.GetComponent<EjectorControl>();
         var seen = new HashSet<Bullet>();
         var points = new List<Vector3>();
         for (int i = 0; i < 330; i++)
@@ -100,7 +100,7 @@ public class FieldTests : Play
     {
         StartAlone();
         player.transform.position = new Vector3(-5, 0, 4);
-        List<Vector3> random = Shots(1, out EjectorContro emitter);
+        List<Vector3> random = Shots(1, out EjectorControl emitter);
         Assert.InRange(random.Count, 12, 20);
         Assert.All(random, p => Assert.True(p.x >= -36 && p.x <= 33 && p.z >= -18 && p.z <= 17));
         Assert.DoesNotContain(emitter.gameObject, Engine.Objects);
@@ -114,7 +114,7 @@ public class FieldTests : Play
     public void ABladeFliesStopsIsRecalledAndGoes_HurtingEnemiesAndEndingOnWalls()
     {
         StartAlone();
-        Bullet prefab = gm.prefabControl.skills[4].gameObject.GetComponent<EjectorContro>().发射物体;
+        Bullet prefab = gm.prefabControl.skills[4].gameObject.GetComponent<EjectorControl>().发射物体;
         Bullet blade = Object.Instantiate(prefab);
         game.Run(1);
         Vector3 start = blade.transform.position;

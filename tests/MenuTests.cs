@@ -13,7 +13,7 @@ public class MenuTests : Play
         Assert.False(player.gameObject.activeSelf);
         Assert.True(audio.audioSource_主页BGM.isPlaying);
         Assert.True(audio.主页背景粒子.isPlaying);
-        Assert.Equal(10, gm.难道升级条件);
+        Assert.Equal(10, gm.难度升级条件);
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal(ShadowResolution.Medium, QualitySettings.shadowResolution);
         Assert.Equal(2, QualitySettings.antiAliasing);
@@ -56,8 +56,8 @@ public class MenuTests : Play
         var bands = new (string slider, float value, Text label, string text)[]
         {
             ("resolution", 0.6f, ui.分辨率提示, "高"), ("resolution", 0.5f, ui.分辨率提示, "低"),
-            ("shadown", 0.1f, ui.阴影提示, "关"), ("shadown", 0.3f, ui.阴影提示, "低"), ("shadown", 0.5f, ui.阴影提示, "低"),
-            ("shadown", 0.6f, ui.阴影提示, "中"), ("shadown", 0.9f, ui.阴影提示, "高"),
+            ("shadow", 0.1f, ui.阴影提示, "关"), ("shadow", 0.3f, ui.阴影提示, "低"), ("shadow", 0.5f, ui.阴影提示, "低"),
+            ("shadow", 0.6f, ui.阴影提示, "中"), ("shadow", 0.9f, ui.阴影提示, "高"),
             ("anti", 0.1f, ui.抗锯齿提示, "关"), ("anti", 0.3f, ui.抗锯齿提示, "x2"), ("anti", 0.6f, ui.抗锯齿提示, "x4"), ("anti", 0.9f, ui.抗锯齿提示, "x8"),
             ("fpsLock", 0, ui.帧率锁提示, "30"), ("fpsLock", 0.1f, ui.帧率锁提示, "35"), ("fpsLock", 0.3f, ui.帧率锁提示, "40"), ("fpsLock", 0.5f, ui.帧率锁提示, "45"),
             ("fpsLock", 0.7f, ui.帧率锁提示, "50"), ("fpsLock", 0.9f, ui.帧率锁提示, "55"), ("fpsLock", 0.8f, ui.帧率锁提示, "55"), ("fpsLock", 1, ui.帧率锁提示, "60"),
@@ -80,7 +80,7 @@ public class MenuTests : Play
         game.Do("click 暂停按钮");
         game.Do("click 暂停设置按钮");
         game.Do("slider anti 0.1");
-        game.Do("slider shadown 0.1");
+        game.Do("slider shadow 0.1");
         game.Do("click 设置完成按钮");
         Assert.Equal((0, false), (QualitySettings.antiAliasing, Camera.main.allowMSAA));
         Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);

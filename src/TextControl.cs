@@ -1,8 +1,8 @@
 using UnityEngine;
 
-public class TetxControl : MonoBehaviour
+public class TextControl : MonoBehaviour
 {
-    public Sprite[] imag; //精灵
+    public Sprite[] images; //精灵
 
     public SpriteRenderer spriteRenderer; //精灵动画控件
 
@@ -50,23 +50,23 @@ public class TetxControl : MonoBehaviour
     {
         if (i == 2)
         {
-            spriteRenderer.sprite = imag[0];
+            spriteRenderer.sprite = images[0];
         }
         else if (i == 3)
         {
-            spriteRenderer.sprite = imag[1];
+            spriteRenderer.sprite = images[1];
         }
         else if (i == 4)
         {
-            spriteRenderer.sprite = imag[2];
+            spriteRenderer.sprite = images[2];
         }
         else if (i == 5)
         {
-            spriteRenderer.sprite = imag[3];
+            spriteRenderer.sprite = images[3];
         }
         else if (i > 5)
         {
-            spriteRenderer.sprite = imag[4];
+            spriteRenderer.sprite = images[4];
         }
     }
 

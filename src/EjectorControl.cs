@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 种子发射器
 /// </summary>
-public class EjectorContro : MonoBehaviour
+public class EjectorControl : MonoBehaviour
 {
     //发射物体
     public Bullet 发射物体;
