@@ -55,16 +55,16 @@ public static class Scene
         c.死亡动画名 = "死亡";
     }
 
-    static Enemy EnemyPrefab(string name, CharacterType type, int hp, float runSpeed, int zzz, Bullet_1 shot)
+    static Enemy EnemyPrefab(string name, CharacterType type, int hp, float runSpeed, int 攻击距离加成, Bullet_1 shot)
     {
         Enemy e = Add<Enemy>(name);
         e.tag = "Enemy";
         Body(e, type, runSpeed, 2400, hp, 5);
         e.readyInterval = 0.5f;
-        e.攻击距离 = 10 + zzz;
-        e.zzz = zzz;
+        e.攻击距离 = 10 + 攻击距离加成;
+        e.攻击距离加成 = 攻击距离加成;
         e.攻击移动 = shot == null;
-        e.zd = shot;
+        e.bullet = shot;
         Engine.KeepOut(e.gameObject);
         return e;
     }
@@ -175,7 +175,7 @@ public static class Scene
 
         Item item = Add<Item>("道具");
         item._collider = Box(item.gameObject, 2, 2, true, false);
-        item.t = Make("道具模型", item.transform, false).transform;
+        item.model = Make("道具模型", item.transform, false).transform;
         item.particle = Add<ParticleSystem>("道具粒子", item.transform);
 
         TextControl kills = Add<TextControl>("连杀图片", null, false);

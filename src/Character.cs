@@ -81,7 +81,7 @@ public class Character : MonoBehaviour
     public Transform shadow;
 
     //子弹
-    public Bullet_1 zd;
+    public Bullet_1 bullet;
 
     //私密变量
     //是否死亡
@@ -368,7 +368,7 @@ public class Character : MonoBehaviour
             }
             else
             {
-                Bullet_1 b = Instantiate(zd, transform.position + Vector3.up, Quaternion.identity);
+                Bullet_1 b = Instantiate(bullet, transform.position + Vector3.up, Quaternion.identity);
                 b.transform.forward = transform.forward;
                 b.transform.SetParent(GameManage.Instance.子弹粒子父类);
                 Destroy(b.gameObject, 3f);

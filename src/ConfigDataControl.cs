@@ -4,9 +4,9 @@ using UnityEngine;
 public class ConfigDataControl : MonoBehaviour
 {
     //文件夹路径
-    public string s;
+    public string folderPath;
     //文件路径
-    public string cs;
+    public string filePath;
 
     //保存时用的
     private ConfigData configData = new ConfigData();
@@ -30,18 +30,16 @@ public class ConfigDataControl : MonoBehaviour
     {
         // This returns null when the folder or file is missing, so callers must fall back to
         // defaults.
-        if (Directory.Exists(s) && File.Exists(cs))//如果文件夹和文件存在的话
+        if (Directory.Exists(folderPath) && File.Exists(filePath))//如果文件夹和文件存在的话
         {
-            FileStream fileStream = new FileStream(cs, FileMode.Open);//打开文件
+            FileStream fileStream = new FileStream(filePath, FileMode.Open);//打开文件
             int length = (int)fileStream.Length;
             byte[] bs = new byte[length];
-            int r = fileStream.Read(bs, 0, length);
-            // The shadowed local s holds the JSON text; the folder path is still this.s.
-            string s = System.Text.Encoding.UTF8.GetString(bs);
+            _ = fileStream.Read(bs, 0, length);
+            string json = System.Text.Encoding.UTF8.GetString(bs);
             fileStream.Close();
             fileStream.Dispose();
-            ConfigData configData= JsonUtility.FromJson<ConfigData>(s);
-            return configData;
+            return JsonUtility.FromJson<ConfigData>(json);
         }
         return null;
     }
@@ -49,23 +47,23 @@ public class ConfigDataControl : MonoBehaviour
     //写
     public void WriteConfig(ConfigData _configData)
     {
-        string s =JsonUtility.ToJson(_configData);
+        string json =JsonUtility.ToJson(_configData);
         // The file is written with Encoding.Default but read back as UTF8, so the output matches
         // only where the default encoding is UTF-8.
-        byte[] bs = System.Text.Encoding.Default.GetBytes(s);
+        byte[] bs = System.Text.Encoding.Default.GetBytes(json);
 
         // Both branches overwrite the file through File.Create; the first also creates the folder.
-        if (!Directory.Exists(this.s))//如果文件夹不存在的话
+        if (!Directory.Exists(folderPath))//如果文件夹不存在的话
         {
-            DirectoryInfo directoryInfo = Directory.CreateDirectory(this.s);
-            FileStream fileStream = File.Create(this.cs);
+            Directory.CreateDirectory(folderPath);
+            FileStream fileStream = File.Create(filePath);
             fileStream.Write(bs, 0, bs.Length);
             fileStream.Close();
             fileStream.Dispose();
         }
         else
         {
-            FileStream fileStream = File.Create(this.cs);
+            FileStream fileStream = File.Create(filePath);
             fileStream.Write(bs, 0, bs.Length);
             fileStream.Close();
             fileStream.Dispose();

@@ -12,7 +12,7 @@ public class Enemy : Character
 
     public int 攻击距离;
 
-    public int zzz;
+    public int 攻击距离加成;
 
     private float 死亡时间;
     // Start is called before the first frame update
@@ -58,15 +58,15 @@ public class Enemy : Character
             transform.LookAt(player.transform.position);
         }
 
-        // Entering range starts a wind-up, then rerolls the range to 5–24 plus zzz, so each attack
-        // uses a new threshold.
+        // Entering range starts a wind-up, then rerolls the range to 5–24 plus 攻击距离加成, so each
+        // attack uses a new threshold.
         if (toPlayerDistance < 攻击距离)
         {
             if (currentState == State.Idle || currentState == State.Run)
             {
                 currentState = State.Ready;
                 readyTime = Time.time + readyInterval;
-                攻击距离 =Random.Range(5,25)+zzz;
+                攻击距离 =Random.Range(5,25)+攻击距离加成;
             }
         }
         else

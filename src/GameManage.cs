@@ -53,10 +53,6 @@ public class GameManage : MonoBehaviour
 
     float shakeTime;
 
-    private string s;
-
-    private string cs;
-
     public Item item;
 
 
@@ -71,10 +67,8 @@ public class GameManage : MonoBehaviour
 
         if (Application.platform == RuntimePlatform.Android)
         {
-            s = Application.persistentDataPath + "/Data";
-            cs = Application.persistentDataPath + "/Data/config.zz";
-            configDataControl.cs = cs;
-            configDataControl.s = s;
+            configDataControl.filePath = Application.persistentDataPath + "/Data/config.zz";
+            configDataControl.folderPath = Application.persistentDataPath + "/Data";
             // With no saved config, one is built from the current UI values and written; otherwise
             // the saved values fill the UI.
             configData = configDataControl.ReadConfig();

@@ -22,11 +22,11 @@ public class GenerateEnemyControl : MonoBehaviour
     {
         // The level caps how many enemies can be alive at once at level+2, and picks which prefab
         // to spawn.
-        int randomNum = GameManage.Instance.gameLevel;
+        int gameLevel = GameManage.Instance.gameLevel;
         //当满足时，设置时间，然后执行内容
-        if (Time.time > time && aliveEnemy < randomNum + 2 && GameManage.Instance.gameState == GameState.游戏中)
+        if (Time.time > time && aliveEnemy < gameLevel + 2 && GameManage.Instance.gameState == GameState.游戏中)
         {
-            int maxRandomNum = randomNum;
+            int maxRandomNum = gameLevel;
 
             if (maxRandomNum >= 5)
             {
@@ -35,27 +35,26 @@ public class GenerateEnemyControl : MonoBehaviour
             // Prefab indices run from 0 to min(level,5), so enemys needs at least 6 entries by
             // level 5.
             int t = Random.Range(0, maxRandomNum + 1);
-            Enemy e = GameManage.Instance.prefabControl.enemys[t];
-            Enemy enemy = Instantiate(e);
+            Enemy enemy = Instantiate(GameManage.Instance.prefabControl.enemys[t]);
             enemy.transform.SetParent(transform);
             enemy.transform.position = new Vector3(Random.Range(-32, 32), 0, Random.Range(-18, 18));
 
             //初始0.8
             generateInterval = 0.8f;
 
-            if (randomNum >= 3 && randomNum < 5)
+            if (gameLevel >= 3 && gameLevel < 5)
             {
                 //0.7
                 generateInterval = 0.7f;
             }
 
-            if (randomNum >= 5 && randomNum < 7)
+            if (gameLevel >= 5 && gameLevel < 7)
             {
                 //0.6
                 generateInterval = 0.6f;
             }
 
-            if (randomNum >= 7)
+            if (gameLevel >= 7)
             {
                 //0.5
                 generateInterval = 0.5f;
@@ -63,7 +62,7 @@ public class GenerateEnemyControl : MonoBehaviour
 
 
             //15+ 0.3
-            if (randomNum > 15)
+            if (gameLevel > 15)
             {
                 generateInterval = 0.3f;
                 // Above level 15, each spawned enemy's attack phase is lengthened to 1s.

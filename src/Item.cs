@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Item : MonoBehaviour
 {
-    public Transform t;
+    public Transform model;
     public Collider _collider;
     public bool 是否启用;
     public ParticleSystem particle;
@@ -19,9 +19,9 @@ public class Item : MonoBehaviour
         // and collider stay off.
         if (是否启用)
         {
-            if (!t.gameObject.activeSelf)
+            if (!model.gameObject.activeSelf)
             {
-                t.gameObject.SetActive(true);
+                model.gameObject.SetActive(true);
                 _collider.enabled = true;
             }
             transform.Rotate(new Vector3(0, 0, 1)*Time.deltaTime*500f);
@@ -32,9 +32,9 @@ public class Item : MonoBehaviour
             {
                 particle.Stop();
             }
-            if (t.gameObject.activeSelf)
+            if (model.gameObject.activeSelf)
             {
-                t.gameObject.SetActive(false);
+                model.gameObject.SetActive(false);
                 _collider.enabled = false;
             }
         }
@@ -52,7 +52,7 @@ public class Item : MonoBehaviour
         }
         transform.position = new Vector3(Random.Range(-35, 35), 1, Random.Range(-18, 18));
         是否启用 = true;
-        t.gameObject.SetActive(true);
+        model.gameObject.SetActive(true);
         _collider.enabled = true;
         particle.Play();
     }
@@ -65,7 +65,7 @@ public class Item : MonoBehaviour
             // picked.
             Transform skill = Instantiate(GameManage.Instance.prefabControl.skills[Random.Range(0, 5)]);
             skill.transform.SetParent(GameManage.Instance.wall);
-            t.gameObject.SetActive(false);
+            model.gameObject.SetActive(false);
             _collider.enabled = false;
             GameManage.Instance.audioControl.拾取道具();
             是否启用 = false;

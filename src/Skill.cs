@@ -45,8 +45,8 @@ public class Skill : MonoBehaviour
     /// </summary>
     void 使用技能()
     {
-       EjectorControl a = Instantiate(ejectorControl);
-        a.发射位置 = GameManage.Instance.player.transform.position;
+       EjectorControl ejector = Instantiate(ejectorControl);
+        ejector.发射位置 = GameManage.Instance.player.transform.position;
         是否冷却 = false;
         mask.fillAmount = 1;
         _button.interactable = false;

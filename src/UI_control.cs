@@ -69,7 +69,6 @@ public class UI_control : MonoBehaviour
         完成设置();
         分数面板.text = "0";
     }
-    float a;
 
     float 死亡时间;
 

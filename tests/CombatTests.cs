@@ -70,7 +70,7 @@ public class CombatTests : Play
         Assert.Equal("Player", Under<Bullet_1>(gm.子弹粒子父类)[0].目标层);
         Assert.True(Until(() => player.currentState == State.Die, 120));
 
-        Bullet_1 shot = Object.Instantiate(archer.zd, new Vector3(30, 1, 0), Quaternion.identity);
+        Bullet_1 shot = Object.Instantiate(archer.bullet, new Vector3(30, 1, 0), Quaternion.identity);
         shot.transform.forward = Vector3.right;
         Assert.True(Until(() => !Engine.Objects.Contains(shot.gameObject), 150));
     }

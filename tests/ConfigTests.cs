@@ -11,8 +11,8 @@ public class ConfigTests
     {
         string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         var control = new GameObject().AddComponent<ConfigDataControl>();
-        control.s = folder + "/Data";
-        control.cs = folder + "/Data/config.zz";
+        control.folderPath = folder + "/Data";
+        control.filePath = folder + "/Data/config.zz";
         Assert.Null(control.ReadConfig());
         control.WriteConfig(new ConfigData { topScore = 42, shadown = 0.6f, BGM = true, dieParticle = false });
         ConfigData read = control.ReadConfig();

@@ -48,14 +48,14 @@ public class FieldTests : Play
         Vector3 at = gm.item.transform.position;
         Assert.InRange(at.x, -35, 34);
         Assert.InRange(at.z, -18, 17);
-        Assert.True(gm.item.t.gameObject.activeSelf && gm.item._collider.enabled && gm.item.particle.isPlaying);
+        Assert.True(gm.item.model.gameObject.activeSelf && gm.item._collider.enabled && gm.item.particle.isPlaying);
         game.Run(10);
         Assert.NotEqual(0, gm.item.transform.rotation.z);
         player.transform.position = new Vector3(at.x, 0, at.z);
         game.Run(2);
         Assert.Single(Under<EjectorControl>(gm.wall));
         Assert.True(audio.audioSource_道具.isPlaying);
-        Assert.False(gm.item.是否启用 || gm.item.t.gameObject.activeSelf || gm.item._collider.enabled);
+        Assert.False(gm.item.是否启用 || gm.item.model.gameObject.activeSelf || gm.item._collider.enabled);
     }
 
     [Fact]
